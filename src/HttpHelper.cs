@@ -131,7 +131,7 @@ public partial class HttpHelper
             int matchCount = mc.Count;
             int iSec = matchCount / 3 + 1;
             int iCount = (matchCount - (iSec + 1)) < 50 ? (matchCount - (iSec + 1)) : 50;
-            for (int intCount = iSec; intCount < iCount; intCount++)
+            for (int intCount = iSec; intCount < iSec + iCount; intCount++)
             {
                 MatchCollection mc2 = reg.Matches(mc[intCount].ToString());
                 if (mc2.Count > 0)

@@ -27,6 +27,7 @@ public class IsLuanTests
     [Theory]
     [InlineData(1, false)]
     [InlineData(3, true)]
+    [InlineData(100, true)]
     public void GarbledTextIsFoundWhenThereIsEnoughOfIt(int times, bool expected)
     {
         Assert.Equal(expected, new HttpHelper().IsLuan(Garbled(times)));
