@@ -137,11 +137,9 @@ public partial class HttpHelper
                 if (mc2.Count > 0)
                 {
                     cnt += mc2.Count;
+                    if (cnt > 20)
                     {
-                        if (cnt > 20)
-                        {
-                            return true;
-                        }
+                        return true;
                     }
                 }
             }
